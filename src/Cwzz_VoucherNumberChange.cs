@@ -365,12 +365,13 @@ namespace ZENLEREX.Client.Cwzz
             DataSet dsOut = new DataSet();
             if (StaticVariable.sZENLEREXWebService.Execute(dsIn, ref dsOut))
             {
-                // A failed query leaves the previous period's rows in the grid. The handler then
-                // applies the new period's rules to those old rows.
                 gridInputFixedRow.GridDataSource = dsOut.Tables["BaseSetDataTable"];
             }
             else
             {
+                // A failed query empties the grid, so no row of the previous period stays to be
+                // edited and saved under the newly chosen one.
+                gridInputFixedRow.GridDataSource = null;
                 MessageWindow.Show(dsOut.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
