@@ -454,7 +454,7 @@ namespace ZENLEREX.Client.Cwzz
 
         private bool SaveRow(int CurrentRow)
         {
-            InputComboBox comboBoxKjYear = (InputComboBox)CommonFunction.FindControl(this, "YearPeriod");
+            InputComboBox comboBoxYearPeriod = (InputComboBox)CommonFunction.FindControl(this, "YearPeriod");
             AccessDataSet ads = new AccessDataSet();
             DataSet dsIn = ads.CreatInDataSet(this.ServerUpdateOperationObjectCode);
 
@@ -465,7 +465,7 @@ namespace ZENLEREX.Client.Cwzz
 
             DataRow dr = dt.NewRow();
             dr["Name"] = "YearPeriod";
-            dr["Value"] = comboBoxKjYear.Value.ToString().Trim().Replace(".", "");
+            dr["Value"] = comboBoxYearPeriod.Value.ToString().Trim().Replace(".", "");
             dt.Rows.Add(dr);
             dsIn.Tables.Add(dt);
 
@@ -495,14 +495,14 @@ namespace ZENLEREX.Client.Cwzz
             // freshly loaded rows.
             QueryOperation();
 
-            InputComboBox comboBoxKjYear = (InputComboBox)CommonFunction.FindControl(this, "YearPeriod");
-            string KjYear = this.BeginKjYear + "." + this.BeginPeriod.PadLeft(2, '0');
+            InputComboBox comboBoxYearPeriod = (InputComboBox)CommonFunction.FindControl(this, "YearPeriod");
+            string BeginYearPeriod = this.BeginKjYear + "." + this.BeginPeriod.PadLeft(2, '0');
 
             // Editing is allowed only when the chosen period is the current period or later and
             // the user passed the security check. The "YYYY.MM" strings compare correctly as text
             // only because the month is zero-padded to two digits. For example, "2023.09" sorts
             // before "2023.10", but an unpadded "2023.9" would sort after it.
-            if (comboBoxKjYear.Value.CompareTo(KjYear) >= 0 && bSecurity)
+            if (comboBoxYearPeriod.Value.CompareTo(BeginYearPeriod) >= 0 && bSecurity)
             {
                 gridInputFixedRow.AllowEditing = true;
             }
